@@ -63,7 +63,7 @@ namespace CyberSnake
 
 
             // Fade the text to alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
 
             spriteBatch.Begin();
 

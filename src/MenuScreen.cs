@@ -204,7 +204,7 @@ namespace CyberSnake
             // An origin at half the measured text centres the title on menuPos(). It stays centred
             // at the 1.25 scale because scaling is applied around that origin.
             Vector2 titleOrigin = font.MeasureString(menuTitle) / 2;
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color((byte)192, (byte)192, (byte)192, TransitionAlpha);
             float titleScale = 1.25f;
 
             // The title rises as t grows: at t = 0.25 it is drawn 25 pixels higher, and its alpha

@@ -127,7 +127,7 @@ namespace CyberSnake
             Vector2 textPosition = (viewportSize - textSize) / 2;
 
             // the text fades in and out
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
 
             // Draw the message box text.
             spriteBatch.Begin();

@@ -185,7 +185,7 @@ namespace CyberSnake
             Vector2 origin = font.MeasureString(picTitle) / 2f;
 
             // Draw them in a color that fades with the screen transitions.
-            Color picColor = new Color(192, 192, 192, TransitionAlpha);
+            Color picColor = new Color((byte)192, (byte)192, (byte)192, TransitionAlpha);
 
             float picScale = 1.25f;
 

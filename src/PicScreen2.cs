@@ -146,21 +146,6 @@ namespace CyberSnake
             OnCancel(e.PlayerIndex);
         }
 
-        protected void ConfirmEntrySelected(object sender, PlayerIndexEventArgs e)
-        {
-            MessageBoxScreen confirmPlayMessageBox = new MessageBoxScreen("", MessageBoxScreen.MessageType.EnterSettings);
-
-            confirmPlayMessageBox.Accepted += SettingsEntrySelected;
-
-            screenManager.AddScreen(confirmPlayMessageBox, e.PlayerIndex);
-        }
-
-        protected void SettingsEntrySelected(object sender, PlayerIndexEventArgs e)
-        {
-            screenManager.RemovePreviousScreens();
-            screenManager.AddScreen(new GameplayScreen(), e.PlayerIndex);
-        }
-
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
@@ -206,7 +191,7 @@ namespace CyberSnake
             Vector2 origin = font.MeasureString(picTitle) / 2f;
 
             // Draw them in a color that fades with the screen transitions.
-            Color picColor = new Color(192, 192, 192, TransitionAlpha);
+            Color picColor = new Color((byte)192, (byte)192, (byte)192, TransitionAlpha);
 
             float picScale = 1.25f;
 

@@ -182,7 +182,7 @@ namespace CyberSnake
             // Draw the menu title.
             Vector2 titlePosition = menuPos();
             Vector2 titleOrigin = font.MeasureString(picTitle) / 2;
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color((byte)192, (byte)192, (byte)192, TransitionAlpha);
             float titleScale = 1.25f;
 
             // Only the title moves with the transition: at a position of 0.5, t is 0.25 and the
