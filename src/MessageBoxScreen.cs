@@ -38,7 +38,11 @@ namespace CyberSnake
 
         #region Initialization
 
+        public enum MessageType { EnterSettings = 2 }
+
         public MessageBoxScreen(string message) : this(message, 0) { }
+
+        public MessageBoxScreen(string message, MessageType type) : this(message, (int)type) { }
 
         public MessageBoxScreen(string message, int tex)
         {

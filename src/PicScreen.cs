@@ -125,7 +125,7 @@ namespace CyberSnake
                         selectedEntry2 = 4;
                 }
             }
-            else selectedEntry2 = 2;
+            else selectedEntry2 = 4;
             
             PlayerIndex playerIndex;
 
