@@ -84,83 +84,62 @@ namespace CyberSnake
                    IsNewButtonPress(button, PlayerIndex.Four, out playerIndex);
         }
 
-        /// <summary>
-        /// A new press of any of the keys or buttons.
-        /// </summary>
-        bool IsNewPress(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex, Keys[] keys, Buttons[] buttons)
-        {
-            foreach (Keys key in keys)
-            {
-                if (IsNewKeyPress(key, controllingPlayer, out playerIndex))
-                    return true;
-            }
-
-            foreach (Buttons button in buttons)
-            {
-                if (IsNewButtonPress(button, controllingPlayer, out playerIndex))
-                    return true;
-            }
-
-            playerIndex = PlayerIndex.One;
-            return false;
-        }
-
         #endregion
 
         #region Menu Commands
 
         public bool IsMenuSelect(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Enter, Keys.Space },
-                              new Buttons[] { Buttons.A, Buttons.Start });
+            return IsNewKeyPress(Keys.Enter, controllingPlayer, out playerIndex) ||
+                   IsNewKeyPress(Keys.Space, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.A, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.Start, controllingPlayer, out playerIndex);
         }
 
         public bool IsMenuCancel(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Escape },
-                              new Buttons[] { Buttons.B, Buttons.Back });
+            return IsNewKeyPress(Keys.Escape, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.B, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.Back, controllingPlayer, out playerIndex);
         }
 
         public bool IsMenuUp(PlayerIndex? controllingPlayer)
         {
             PlayerIndex playerIndex;
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Up },
-                              new Buttons[] { Buttons.DPadUp, Buttons.LeftThumbstickUp });
+            return IsNewKeyPress(Keys.Up, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.DPadUp, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.LeftThumbstickUp, controllingPlayer, out playerIndex);
         }
 
         public bool IsMenuDown(PlayerIndex? controllingPlayer)
         {
             PlayerIndex playerIndex;
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Down },
-                              new Buttons[] { Buttons.DPadDown, Buttons.LeftThumbstickDown });
+            return IsNewKeyPress(Keys.Down, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.DPadDown, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.LeftThumbstickDown, controllingPlayer, out playerIndex);
         }
 
         public bool IsMenuLeft(PlayerIndex? controllingPlayer)
         {
             PlayerIndex playerIndex;
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Left },
-                              new Buttons[] { Buttons.DPadLeft, Buttons.LeftThumbstickLeft });
+            return IsNewKeyPress(Keys.Left, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.DPadLeft, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.LeftThumbstickLeft, controllingPlayer, out playerIndex);
         }
 
         public bool IsMenuRight(PlayerIndex? controllingPlayer)
         {
             PlayerIndex playerIndex;
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Right },
-                              new Buttons[] { Buttons.DPadRight, Buttons.LeftThumbstickRight });
+            return IsNewKeyPress(Keys.Right, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.DPadRight, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.LeftThumbstickRight, controllingPlayer, out playerIndex);
         }
 
         public bool IsPauseGame(PlayerIndex? controllingPlayer)
         {
             PlayerIndex playerIndex;
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              new Keys[] { Keys.Escape },
-                              new Buttons[] { Buttons.Start });
+            return IsNewKeyPress(Keys.Escape, controllingPlayer, out playerIndex) ||
+                   IsNewButtonPress(Buttons.Start, controllingPlayer, out playerIndex);
         }
 
         #endregion
