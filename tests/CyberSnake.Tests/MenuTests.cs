@@ -112,7 +112,12 @@ namespace CyberSnake.Tests
         static void Xdotool(string arguments)
         {
             using (Process xdotool = Process.Start("xdotool", arguments))
-                Assert.True(xdotool.WaitForExit(20000));
+            {
+                bool done = xdotool.WaitForExit(20000);
+                if (!done)
+                    xdotool.Kill();
+                Assert.True(done);
+            }
         }
 
         [Fact]

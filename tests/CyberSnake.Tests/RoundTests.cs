@@ -217,9 +217,11 @@ namespace CyberSnake.Tests
                 game.Press(Keys.Enter);
                 Assert.False(portal.IsPaused);
 
-                game.Step(300);
-                Assert.True(TestGame.Get<theSprite>(round, "mVirus").Visibility);
+                // The virus comes out 5 s after the portal opens; from then on it may meet the snake.
+                for (int frame = 0; frame < 300 && TestGame.Get<theSprite>(round, "mPortal").Visibility; frame++)
+                    game.Step();
                 Assert.False(TestGame.Get<theSprite>(round, "mPortal").Visibility);
+                Assert.True(TestGame.Get<theSprite>(round, "mVirus").Visibility);
                 Assert.True(portal.IsPaused);
 
                 game.Press(Keys.Escape, Keys.Down, Keys.Down, Keys.Enter, Keys.Enter);
