@@ -34,13 +34,15 @@ namespace CyberSnake
 
         public void Update()
         {
+            // There is one keyboard, and every player reads it.
+            KeyboardState keyboard = Keyboard.GetState();
+
             for (int i = 0; i < MaxInputs; i++)
             {
                 LastKeyboardStates[i] = CurrentKeyboardStates[i];
                 LastGamePadStates[i] = CurrentGamePadStates[i];
 
-                // There is one keyboard, and every player reads it.
-                CurrentKeyboardStates[i] = Keyboard.GetState();
+                CurrentKeyboardStates[i] = keyboard;
                 CurrentGamePadStates[i] = GamePad.GetState((PlayerIndex)i);
 
                 if (CurrentGamePadStates[i].IsConnected)
