@@ -1031,8 +1031,8 @@ namespace CyberSnake
             if (mTails.Count - (piece2 - (int)Collider.Virus) > 0)
                 mAudio.Play("Destruction");
 
-            for (int i = piece2; i < mTails.Count + (int)Collider.Virus + 1 - 1; i++)
-                mDestructionSet[i - piece2].VectPos = mTails[i].Position;
+            for (int i = piece2 + 1; i < mTails.Count + (int)Collider.Virus + 1; i++)
+                mDestructionSet[i - piece2 - 1].VectPos = mTails[i].Position;
 
             for (int i = piece1; i <= piece2; i++)
             {
