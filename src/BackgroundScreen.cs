@@ -23,6 +23,7 @@ namespace CyberSnake
         int xspeed2 = 15;
         int xpos3 = 250;
         int xspeed3 = 10;
+        Random rnd = new Random();
 
         /// <summary>
         /// Constructor.
@@ -94,7 +95,6 @@ namespace CyberSnake
 
         private int RandomSet() //returns a random set of a range of numbers to be used with the background front to be used accordingly inline with the xspeeds so they do not overtake each other .
         {
-            Random rnd = new Random();
             int value = rnd.Next(0, 3);
             if(value == 0)
             {
