@@ -8,7 +8,7 @@ using Xunit;
 namespace CyberSnake.Tests
 {
     /// <summary>
-    /// Jobs 1 to 6: the intro, the main menu, the rules, leaving, and the settings screens.
+    /// The intro, the main menu, the rules, leaving, and the settings screens.
     /// </summary>
     public class MenuTests
     {

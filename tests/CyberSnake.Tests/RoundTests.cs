@@ -8,8 +8,8 @@ using Xunit;
 namespace CyberSnake.Tests
 {
     /// <summary>
-    /// Jobs 7 to 10: a round, pausing it, its end, and its sound, through the real gameplay
-    /// screen as the screen manager runs it.
+    /// A round, pausing it, its end, and its sound, through the real gameplay screen as the
+    /// screen manager runs it.
     /// </summary>
     public class RoundTests
     {
