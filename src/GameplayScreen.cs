@@ -17,7 +17,7 @@ namespace CyberSnake
         const int mScreenWidth = 850;
         const int mScreenHeight = 650;
 
-        const int cNum = 6;
+        const int cColliderNum = 6;
 
         double mMaxTime = selection.MaxTime;
         float mSpeed = selection.Speed;
@@ -294,14 +294,14 @@ namespace CyberSnake
 
                 #region Remove Tail
                 if (ArrayCollisionCheck(false, mHead.Visibility, (int)Collider.Head,
-                                               mIon.Visibility, (int)Collider.Virus + 1)
-                    > (int)Collider.Virus + 1)
+                                               mIon.Visibility, cColliderNum)
+                    > cColliderNum)
                 {
                     mAudio.Play("Collection");
                     mAudio.Play("Destruction");
 
                     int k = ArrayCollisionCheck(false, mHead.Visibility, (int)Collider.Head,
-                                                       mIon.Visibility, (int)Collider.Virus + 1);
+                                                       mIon.Visibility, cColliderNum);
 
                     mDestruction.Visibility = true;
                     mDestructionCheck = false;
@@ -313,7 +313,7 @@ namespace CyberSnake
 
                     AddTailPiece(mTails[k].Colour);
 
-                    for (int i = mTails.Count + (int)Collider.Virus + 1, j = k; i >= j; i--)
+                    for (int i = mTails.Count + cColliderNum, j = k; i >= j; i--)
                         mTails.Remove(i);
                 }
                 #endregion
@@ -333,12 +333,12 @@ namespace CyberSnake
                 }
 
                 if (ArrayCollisionCheck(true, mShotIon.Visibility, (int)Collider.Bullet,
-                                               mIon.Visibility, (int)Collider.Virus + 1)
-                    > (int)Collider.Virus + 1)
+                                               mIon.Visibility, cColliderNum)
+                    > cColliderNum)
                 {
                     mAudio.Play("New Ion");
                     int k = ArrayCollisionCheck(true, mShotIon.Visibility, (int)Collider.Bullet,
-                                                      mIon.Visibility, (int)Collider.Virus + 1);
+                                                      mIon.Visibility, cColliderNum);
 
                     mCreation.Visibility = true;
                     mCreation.Shift = 0;
@@ -432,8 +432,8 @@ namespace CyberSnake
                     {
                         mDestructionCheck = false;
                         mDestructionSet = new theSprite[mTails.Count];
-                        for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
-                            mDestructionSet[i - ((int)Collider.Virus + 1)].VectPos = mTails[i].Position;
+                        for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
+                            mDestructionSet[i - cColliderNum].VectPos = mTails[i].Position;
                         mTails.Clear();
                     }
 
@@ -445,12 +445,12 @@ namespace CyberSnake
 
                 #region Tail Hit
                 if (ArrayCollisionCheck(true, mVirus.Visibility, (int)Collider.Virus,
-                                              mIon.Visibility, (int)Collider.Virus + 1)
-                    >= (int)Collider.Virus + 1)
+                                              mIon.Visibility, cColliderNum)
+                    >= cColliderNum)
                 {
                     mAudio.Play("Destruction");
                     int k = ArrayCollisionCheck(true, mVirus.Visibility, (int)Collider.Virus,
-                                                      mIon.Visibility, (int)Collider.Virus + 1);
+                                                      mIon.Visibility, cColliderNum);
 
                     mDestruction.Visibility = true;
                     mDestructionCheck = false;
@@ -462,7 +462,7 @@ namespace CyberSnake
 
                     mVirus.Visibility = false;
 
-                    for (int i = mTails.Count + (int)Collider.Virus + 1, j = k; i >= j; i--)
+                    for (int i = mTails.Count + cColliderNum, j = k; i >= j; i--)
                         mTails.Remove(i);
                 }
                 #endregion
@@ -521,26 +521,26 @@ namespace CyberSnake
 
                 #region Tail Hit
                 if (ArrayCollisionCheck(false, mTerminal1.Visibility, (int)Collider.Terminal1,
-                                               mIon.Visibility, (int)Collider.Virus + 1)
-                    >= (int)Collider.Virus + 1)
+                                               mIon.Visibility, cColliderNum)
+                    >= cColliderNum)
                 {
                     Color tailColour = mTails[ArrayCollisionCheck(false, mTerminal1.Visibility, (int)Collider.Terminal1,
-                                                                         mIon.Visibility, (int)Collider.Virus + 1)].Colour;
+                                                                         mIon.Visibility, cColliderNum)].Colour;
 
                     if (tailColour.Equals(mTerminal1.Colour) &&
                         ArrayCollisionCheck(false, mTerminal2.Visibility, (int)Collider.Terminal2,
-                                                   mIon.Visibility, (int)Collider.Virus + 1)
-                        >= (int)Collider.Virus + 1)
+                                                   mIon.Visibility, cColliderNum)
+                        >= cColliderNum)
                     {
                         if (mTails[ArrayCollisionCheck(false, mTerminal2.Visibility, (int)Collider.Terminal2,
-                                                              mIon.Visibility, (int)Collider.Virus + 1)].Colour.Equals(mTerminal2.Colour))
+                                                              mIon.Visibility, cColliderNum)].Colour.Equals(mTerminal2.Colour))
                         {
                             mAudio.Play("Terminal Activation");
                             int index1 = ArrayCollisionCheck(false, mTerminal1.Visibility, (int)Collider.Terminal1,
-                                                                    mIon.Visibility, (int)Collider.Virus + 1);
+                                                                    mIon.Visibility, cColliderNum);
                             int index2 = ArrayCollisionCheck(false, mTerminal2.Visibility, (int)Collider.Terminal2,
-                                                                    mIon.Visibility, (int)Collider.Virus + 1);
-                            int tailCount = mTails.Count + (int)Collider.Virus + 1;
+                                                                    mIon.Visibility, cColliderNum);
+                            int tailCount = mTails.Count + cColliderNum;
 
                             mScoreRound = 0;
                             mScoreCheck = false;
@@ -609,8 +609,8 @@ namespace CyberSnake
                     mDestruction.Shift = 0;
 
                     mDestructionSet = new theSprite[mTails.Count];
-                    for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
-                        mDestructionSet[i - ((int)Collider.Virus + 1)].VectPos = mTails[i].Position;
+                    for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
+                        mDestructionSet[i - cColliderNum].VectPos = mTails[i].Position;
                     mTails.Clear();
                 }
                 #endregion
@@ -705,17 +705,17 @@ namespace CyberSnake
                             mShotIon.Visibility = true;
 
                             mShotTailPiece.CurrentDirection = mHeadPiece.CurrentDirection;
-                            mShotIon.Colour = mTails[(int)Collider.Virus + 1].Colour;
+                            mShotIon.Colour = mTails[cColliderNum].Colour;
 
-                            for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
+                            for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
                             {
-                                if (i == mTails.Count + (int)Collider.Virus + 1 - 1)
+                                if (i == mTails.Count + cColliderNum - 1)
                                     mTails[i].Colour = mShotIon.Colour;
                                 else
                                     mTails[i].Colour = mTails[i + 1].Colour;
                             }
 
-                            mTails.Remove(mTails.Count + (int)Collider.Virus + 1 - 1);
+                            mTails.Remove(mTails.Count + cColliderNum - 1);
                         }
                     }
 
@@ -753,9 +753,9 @@ namespace CyberSnake
         private void SetCollision(float radius1, float radius2)
         {
             if (mTails.Count > 0)
-                mCollision.SetSphereNum((int)Collider.Virus + 1 + mTails.Count);
+                mCollision.SetSphereNum(cColliderNum + mTails.Count);
             else
-                mCollision.SetSphereNum((int)Collider.Virus + 1);
+                mCollision.SetSphereNum(cColliderNum);
 
             mCollision.SetSphere(mHead.Visibility, (int)Collider.Head,
                                  new Vector3(mHeadPiece.Position.X, mHeadPiece.Position.Y, 0f), radius1);
@@ -774,7 +774,7 @@ namespace CyberSnake
 
             if (mTails.Count > 0)
             {
-                for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
+                for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
                     mCollision.SetSphere(mIon.Visibility, i,
                                          new Vector3(mTails[i].Position.X, mTails[i].Position.Y, 0f), radius2);
             }
@@ -829,7 +829,7 @@ namespace CyberSnake
             if (CollisionCheck(true, mHead.Visibility, (int)Collider.Head,
                                      visibility, index) ||
                 ArrayCollisionCheck(true, visibility, index,
-                                    mIon.Visibility, (int)Collider.Virus + 1) > 0 ||
+                                    mIon.Visibility, cColliderNum) > 0 ||
                 CollisionCheck(true, mShotIon.Visibility, (int)Collider.Bullet,
                                      visibility, index))
                 return true;
@@ -935,7 +935,7 @@ namespace CyberSnake
 
                 if (mTails.Count > 0)
                 {
-                    for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
+                    for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
                         mTails[i].Waypoints.Add(new Waypoint(mHeadPiece.Position, mHeadPiece.CurrentDirection));
                 }
             }
@@ -950,41 +950,41 @@ namespace CyberSnake
         {
             Piece newPiece = new Piece();
             newPiece.Position = Vector2.Zero;
-            mTails.Add(mTails.Count + (int)Collider.Virus + 1, newPiece);
+            mTails.Add(mTails.Count + cColliderNum, newPiece);
 
             Vector2 position;
 
             if (mTails.Count <= 1)
             {
                 position = mHeadPiece.Position;
-                mTails[mTails.Count + (int)Collider.Virus + 1 - 1].CurrentDirection = mHeadPiece.CurrentDirection;
+                mTails[mTails.Count + cColliderNum - 1].CurrentDirection = mHeadPiece.CurrentDirection;
             }
             else
             {
-                position = mTails[mTails.Count + (int)Collider.Virus + 1 - 1 - 1].Position;
-                mTails[mTails.Count + (int)Collider.Virus + 1 - 1].CurrentDirection = mTails[mTails.Count + (int)Collider.Virus + 1 - 1 - 1].CurrentDirection;
+                position = mTails[mTails.Count + cColliderNum - 2].Position;
+                mTails[mTails.Count + cColliderNum - 1].CurrentDirection = mTails[mTails.Count + cColliderNum - 2].CurrentDirection;
             }
 
-            switch (mTails[mTails.Count + (int)Collider.Virus + 1 - 1].CurrentDirection)
+            switch (mTails[mTails.Count + cColliderNum - 1].CurrentDirection)
             {
                 case Direction.Down:
-                    mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Position = new Vector2(position.X, (position.Y) - (mGrid.GetGridSpacing()));
+                    mTails[mTails.Count + cColliderNum - 1].Position = new Vector2(position.X, (position.Y) - (mGrid.GetGridSpacing()));
                     break;
                 case Direction.Up:
-                    mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Position = new Vector2(position.X, (position.Y) + (mGrid.GetGridSpacing()));
+                    mTails[mTails.Count + cColliderNum - 1].Position = new Vector2(position.X, (position.Y) + (mGrid.GetGridSpacing()));
                     break;
                 case Direction.Left:
-                    mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Position = new Vector2((position.X) + (mGrid.GetGridSpacing()), position.Y);
+                    mTails[mTails.Count + cColliderNum - 1].Position = new Vector2((position.X) + (mGrid.GetGridSpacing()), position.Y);
                     break;
                 case Direction.Right:
-                    mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Position = new Vector2((position.X) - (mGrid.GetGridSpacing()), position.Y);
+                    mTails[mTails.Count + cColliderNum - 1].Position = new Vector2((position.X) - (mGrid.GetGridSpacing()), position.Y);
                     break;
             }
 
             Color temp = Color.White;
-            for (int i = (int)Collider.Virus + 1; i <= mTails.Count + (int)Collider.Virus + 1 - 1; i++)
+            for (int i = cColliderNum; i <= mTails.Count + cColliderNum - 1; i++)
             {
-                if (i == (int)Collider.Virus + 1)
+                if (i == cColliderNum)
                 {
                     temp = mTails[i].Colour;
                     mTails[i].Colour = colour;
@@ -999,11 +999,11 @@ namespace CyberSnake
             
             if (mTails.Count > 1)
             {
-                foreach (Waypoint wayPoint in mTails[mTails.Count + (int)Collider.Virus + 1 - 1 - 1].Waypoints)
-                    mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Waypoints.Add(new Waypoint(wayPoint.Position, wayPoint.CurrentDirection));
+                foreach (Waypoint wayPoint in mTails[mTails.Count + cColliderNum - 2].Waypoints)
+                    mTails[mTails.Count + cColliderNum - 1].Waypoints.Add(new Waypoint(wayPoint.Position, wayPoint.CurrentDirection));
             }
             else
-                mTails[mTails.Count + (int)Collider.Virus + 1 - 1].Waypoints.Add(new Waypoint(mHeadPiece.Position, mHeadPiece.CurrentDirection));
+                mTails[mTails.Count + cColliderNum - 1].Waypoints.Add(new Waypoint(mHeadPiece.Position, mHeadPiece.CurrentDirection));
         }
 
         /// <summary>
@@ -1031,7 +1031,7 @@ namespace CyberSnake
             if (mTails.Count - (piece2 - (int)Collider.Virus) > 0)
                 mAudio.Play("Destruction");
 
-            for (int i = piece2 + 1; i < mTails.Count + (int)Collider.Virus + 1; i++)
+            for (int i = piece2 + 1; i < mTails.Count + cColliderNum; i++)
                 mDestructionSet[i - piece2 - 1].VectPos = mTails[i].Position;
 
             for (int i = piece1; i <= piece2; i++)
