@@ -383,7 +383,7 @@ namespace CyberSnake
             // Drawn in yellow over two lines: a score of 2500 in a 5 minute round reads "2500 in",
             // then "5 minutes".
             spriteBatch.DrawString(font, finalScore + " in\n" + selection.MaxTime + " minutes", new Vector2(560, 530),
-                new Color((byte)255, (byte)255, (byte)0));
+                new Color(255, 255, 0));
 
             spriteBatch.End();
 
@@ -411,19 +411,19 @@ namespace CyberSnake
                 // The threshold reached, not the score, is printed at the same spot for every
                 // medal, in a colour matching that medal.
                 spriteBatch.DrawString(font, bronze + "", new Vector2(495, 345),
-                    new Color((byte)154, (byte)95, (byte)38));
+                    new Color(154, 95, 38));
             }
             else if (finalScore >= silver && finalScore < gold)
             {
                 spriteBatch.Draw(medalPreview[2], getCentre(), Color.White);
                 spriteBatch.DrawString(font, silver + "", new Vector2(495, 345),
-                    new Color((byte)144, (byte)144, (byte)144));
+                    new Color(144, 144, 144));
             }
             else if (finalScore >= gold)
             {
                 spriteBatch.Draw(medalPreview[3], getCentre(), Color.White);
                 spriteBatch.DrawString(font, gold + "", new Vector2(495, 345),
-                    new Color((byte)192, (byte)161, (byte)0));
+                    new Color(192, 161, 0));
             }
         }
     }

@@ -59,7 +59,7 @@ namespace CyberSnake
 
         public int TimerCheck(int value, bool loop, int min, int max)
         {
-            return (int)TimerCheck((float)value, loop, (float)min, (float)max);
+            return (int)TimerCheck((float)value, loop, min, max);
         }
     }
 }
