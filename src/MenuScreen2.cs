@@ -173,7 +173,7 @@ namespace CyberSnake
             
             menuPosition.X = 400;
             menuPosition.Y = 350;
-            int height = 150;
+            int spacing = 150;
 
             spriteBatch.Begin();
            
@@ -184,7 +184,7 @@ namespace CyberSnake
                 bool isSelected = IsActive && (i == selectedEntry);
 
                 menuEntry.Draw(this, menuPosition, isSelected, gameTime);
-                menuPosition.X += height;
+                menuPosition.X += spacing;
             }
 
             // Draw the menu title centered on the screen
