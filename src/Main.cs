@@ -31,7 +31,7 @@ namespace CyberSnake
             Components.Add(screenManager);
             Components.Add(new GamerServicesComponent(this));
 
-            // Texture mode 1 shows the intro image and ignores cancel, so only select closes it.
+            // Mode 1 shows the intro image and ignores cancel, so only select closes it.
             MessageBoxScreen message = new MessageBoxScreen("", 1);
             message.Accepted += IntroEntrySelected;
             screenManager.AddScreen(message, null);

@@ -25,7 +25,7 @@ namespace CyberSnake
         /// Mode: 0 draws no image, 1 draws the intro image, 2 draws the start image; only mode 2
         /// responds to cancel.
         /// </summary>
-        int texture;
+        int mode;
 
         #endregion
 
@@ -44,9 +44,9 @@ namespace CyberSnake
 
         public MessageBoxScreen(string message, MessageType type) : this(message, (int)type) { }
 
-        public MessageBoxScreen(string message, int tex)
+        public MessageBoxScreen(string message, int mode)
         {
-            texture = tex;
+            this.mode = mode;
 
             this.message = message;
 
@@ -60,11 +60,11 @@ namespace CyberSnake
         {
             base.LoadContent();
 
-            if (texture == 1)
+            if (mode == 1)
             {
                 introTexture = content.Load<Texture2D>("Menu\\Screens\\Intro");
             }
-            else if (texture == 2)
+            else if (mode == 2)
             {
                 startTexture = content.Load<Texture2D>("Menu\\Buttons\\Start");
             }
@@ -100,7 +100,7 @@ namespace CyberSnake
             else if (input.IsMenuCancel(null, out playerIndex))
             {
                 // Cancel is ignored in modes 0 and 1, so those boxes close only on select.
-                if (texture == 2)
+                if (mode == 2)
                 {
                     // Raise the cancelled event, then exit the message box.
                     if (Cancelled != null)
@@ -138,11 +138,11 @@ namespace CyberSnake
 
             // The image and the text share the fading colour, so both fade with the transition;
             // the message is drawn even when empty.
-            if (texture == 1)
+            if (mode == 1)
             {
                 spriteBatch.Draw(introTexture, getCentre(), color);
             }
-            else if (texture == 2)
+            else if (mode == 2)
             {
                 spriteBatch.Draw(startTexture, getCentre(), color);
             }

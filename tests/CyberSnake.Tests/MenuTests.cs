@@ -126,7 +126,7 @@ namespace CyberSnake.Tests
             using (TestGame game = TestGame.AtMainMenu())
             {
                 game.Press(Keys.Enter, Keys.Down, Keys.Enter);
-                Assert.Equal(2, TestGame.Get<int>(Assert.IsType<MessageBoxScreen>(game.Top), "texture"));
+                Assert.Equal(2, TestGame.Get<int>(Assert.IsType<MessageBoxScreen>(game.Top), "mode"));
 
                 game.Press(Keys.Escape);
                 game.Step(15);
