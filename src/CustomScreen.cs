@@ -22,30 +22,30 @@ namespace CyberSnake
             // off when this screen is on top of it.
             IsPopup = true;
 
-            PicEntry speed = new PicEntry(1);
-            speed.Selected += ConfirmEntrySelected;
+            PicEntry speed5 = new PicEntry(1);
+            speed5.Selected += ConfirmEntrySelected;
             // Create our menu entries.
-            PicEntries.Add(speed);
+            PicEntries.Add(speed5);
 
-            PicEntry termColNum = new PicEntry(2);
-            termColNum.Selected += ConfirmEntrySelected;
-            PicEntries.Add(termColNum);
+            PicEntry speed8 = new PicEntry(2);
+            speed8.Selected += ConfirmEntrySelected;
+            PicEntries.Add(speed8);
 
-            PicEntry virusInterval = new PicEntry(3);
-            virusInterval.Selected += ConfirmEntrySelected;
-            PicEntries.Add(virusInterval);
+            PicEntry termColNum3 = new PicEntry(3);
+            termColNum3.Selected += ConfirmEntrySelected;
+            PicEntries.Add(termColNum3);
 
-            PicEntry cluePoints = new PicEntry(4);
-            cluePoints.Selected += ConfirmEntrySelected;
-            PicEntries.Add(cluePoints);
+            PicEntry termColNum6 = new PicEntry(4);
+            termColNum6.Selected += ConfirmEntrySelected;
+            PicEntries.Add(termColNum6);
 
-            PicEntry potionPoints = new PicEntry(5);
-            potionPoints.Selected += ConfirmEntrySelected;
-            PicEntries.Add(potionPoints);
+            PicEntry virusInterval60 = new PicEntry(5);
+            virusInterval60.Selected += ConfirmEntrySelected;
+            PicEntries.Add(virusInterval60);
 
-            PicEntry magTimeUp = new PicEntry(6);
-            magTimeUp.Selected += ConfirmEntrySelected;
-            PicEntries.Add(magTimeUp);
+            PicEntry virusInterval30 = new PicEntry(6);
+            virusInterval30.Selected += ConfirmEntrySelected;
+            PicEntries.Add(virusInterval30);
         }
 
         public override void LoadContent()
