@@ -26,9 +26,9 @@ namespace CyberSnake
             // Resets the shared start flag each time the main menu is built.
             ScreenManager.gameStart = false;
 
-            PicEntry mainMenuEntry = new PicEntry(1);
-            mainMenuEntry.Selected += SettingsMenuEntrySelected;
-            PicEntries.Add(mainMenuEntry);
+            PicEntry settingsMenuEntry = new PicEntry(1);
+            settingsMenuEntry.Selected += SettingsMenuEntrySelected;
+            PicEntries.Add(settingsMenuEntry);
 
             PicEntry rulesMenuEntry = new PicEntry(2);
             rulesMenuEntry.Selected += RulesMenuEntrySelected;
